@@ -1,6 +1,8 @@
 namespace CRViewer
 {
     using System;
+    using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Runtime.InteropServices;
@@ -14,6 +16,10 @@ namespace CRViewer
 
         private string xls;
 
+        private List<string> spreadsheets = new List<string>();
+
+        private ReportDocument report;
+
         public MainWindow(string path)
         {
             InitializeComponent();
@@ -23,8 +29,7 @@ namespace CRViewer
         }
 
         /// <summary>
-        /// Only the last spreadsheet made is remembered here, so only that one can be removed when
-        /// the window is finalized.
+        /// Only the last spreadsheet made is removed when the window is finalized.
         /// </summary>
         ~MainWindow()
         {
@@ -33,18 +38,20 @@ namespace CRViewer
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            var report = new ReportDocument();
+            report = new ReportDocument();
             report.Load(conf.key("Report", "ReportSource"));
             MessageBox.Show("Report loaded.");
 
             // Parameters are matched to values by position, so the order in the settings must
-            // follow the report's parameter order; the list ends at the shorter of the two.
+            // follow the report's parameter order; the list ends at the shorter of the two. A value
+            // takes the .NET type named at its position in ParameterType, or stays text without one.
             var parameterFields = Enumerable.Range(0, report.ParameterFields.Count).Select(i => report.ParameterFields[i].Name.ToString()).ToList();
             var parameterType = conf.key("Report", "ParameterType").Split(',').ToList();
             var parameterValue = conf.key("Report", "ParameterValue").Split(',').ToList();
             for (var i = 0; i < parameterValue.Count && i < parameterFields.Count; i++)
             {
-                report.SetParameterValue(parameterFields[i], parameterValue[i]);
+                var type = i < parameterType.Count ? Type.GetType("System." + parameterType[i].Trim(), false, true) : null;
+                report.SetParameterValue(parameterFields[i], type == null ? parameterValue[i] : Convert.ChangeType(parameterValue[i], type, CultureInfo.InvariantCulture));
             }
             MessageBox.Show("Parameters loaded.");
 
@@ -58,6 +65,7 @@ namespace CRViewer
                 // The timestamp keeps each new spreadsheet name apart from older ones made from
                 // the same data file.
                 xls = string.Format("{0}.{1}.xls", datasource[i], DateTime.Now.ToString("yyyyMMdd.HHmmss"));
+                spreadsheets.Add(xls);
                 try
                 {
                     var workbook = excel.Workbooks.Open(
@@ -114,6 +122,8 @@ namespace CRViewer
 
         private void Window_Closed(object sender, EventArgs e)
         {
+            // The report lets go of its files before any of them is deleted.
+            report.Close();
             // Settings are compared case-insensitively and only the value "yes" turns deletion on.
             if (conf.key("Report", "DeleteRPT").ToLower() == "yes") File.Delete(conf.key("Report", "ReportSource"));
             if (conf.key("Report", "DeleteXLS").ToLower() == "yes")
@@ -122,10 +132,8 @@ namespace CRViewer
                 foreach (var item in datasource)
                 {
                     File.Delete(item);
-                    // Only the last spreadsheet path is kept, so the other spreadsheets made from
-                    // earlier data files stay on disk.
-                    File.Delete(xls);
                 }
+                spreadsheets.ForEach(File.Delete);
             }
         }
     }

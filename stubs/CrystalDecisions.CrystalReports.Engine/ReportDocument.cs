@@ -23,6 +23,10 @@ namespace CrystalDecisions.CrystalReports.Engine
         {
             parameterValues[name] = value;
         }
+
+        public void Close()
+        {
+        }
     }
 
     public class ParameterField
