@@ -45,7 +45,7 @@ namespace CRViewer
             // Parameters are matched to values by position, so the order in the settings must
             // follow the report's parameter order; the list ends at the shorter of the two. A value
             // takes the .NET type named at its position in ParameterType, or stays text without one.
-            var parameterFields = Enumerable.Range(0, report.ParameterFields.Count).Select(i => report.ParameterFields[i].Name.ToString()).ToList();
+            var parameterFields = Enumerable.Range(0, report.ParameterFields.Count).Select(i => report.ParameterFields[i].Name).ToList();
             var parameterType = conf.key("Report", "ParameterType").Split(',').ToList();
             var parameterValue = conf.key("Report", "ParameterValue").Split(',').ToList();
             for (var i = 0; i < parameterValue.Count && i < parameterFields.Count; i++)
@@ -76,7 +76,7 @@ namespace CRViewer
                     // the report can find its table on the sheet.
                     sheet.Name = string.Join(
                         string.Empty,
-                        report.Database.Tables[i].LogOnInfo.TableName.Split(("\\/|*[]'\"" + '_' + '$').ToCharArray()));
+                        report.Database.Tables[i].LogOnInfo.TableName.Split("\\/|*[]'\"_$".ToCharArray()));
                     // Any earlier file with the same name is removed first, so saving does not
                     // stop on an overwrite prompt.
                     try { File.Delete(xls); }
